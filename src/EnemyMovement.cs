@@ -55,10 +55,10 @@ public class EnemyMovement : MonoBehaviour {
 						raydirection = Vector3.left;
 						break;
 					case "u":
-						raydirection = Vector3.back;
+						raydirection = Vector3.forward;
 						break;
 					case "d":
-						raydirection = Vector3.forward;
+						raydirection = Vector3.back;
 						break;
 					default:
 						Debug.Log ("didn't work out");
