@@ -131,6 +131,9 @@ public class EnemyMovement : MonoBehaviour {
 			transform.position = new Vector3 (20, 0, 0);
 			enemyIsMoving = false;
 		}
+		if (other.gameObject.tag == "Player") {
+			gameController.RestartLevel ();
+		}
 	}
 
 	void PlaySound(int clipToSelect){

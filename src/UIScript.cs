@@ -14,7 +14,13 @@ public class UIScript : MonoBehaviour {
 	}
 
     public void Update () {
-		
+		if (Input.GetKeyDown (KeyCode.Escape)) { //pause an und aus
+			gameController.gameIsRunning = !gameController.gameIsRunning;
+			if (gameController.gameIsRunning)
+				FadeDeactivateGUI ();
+			else
+				FadeActivateGUI ();
+		}
 	}
 
 	public void FadeDeactivateGUI()
