@@ -65,6 +65,12 @@ public class EnemyMovement : MonoBehaviour {
 						break;
 					}
 					CheckRay (raydirection * laufrichtung);
+					if (positionaufweg < 0 || positionaufweg == wegweiser.Length) {
+						//am Anfang oder Ende des Weges kann der Feind nicht umkehren: er bleibt stehen, bis der Weg frei ist
+						laufrichtung *= -1;
+						positionaufweg += laufrichtung;
+						return;
+					}
 					//anpassung was die naechsteposition ist
 					switch (wegweiser [positionaufweg]) {
 

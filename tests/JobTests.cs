@@ -97,6 +97,12 @@ public class JobTests {
 	[Fact]
 	public void EnemyWalkingUpTurnsBeforeTheIceCube () {
 		var enemy = The<EnemyMovement> ();
+		Cube (3).transform.position = new Vector3 (0, 0, 2); //an ice cube before the path's first step: the enemy waits there until it is gone
+		Keys ("wait");
+		Assert.Equal (new Vector3 (0, 0, 1), enemy.transform.position);
+		Cube (3).transform.position = new Vector3 (0, 0, 4);
+		Keys ("wait");
+		Assert.True (enemy.transform.position.z > 1);
 		for (int second = 0; second < 3; second++) {
 			Keys ("wait");
 			Assert.True (enemy.enemyIsMoving);
