@@ -43,9 +43,9 @@ public class DoorScript : MonoBehaviour {
 		Vector3 playerpos = playerCube.transform.position;
 
 
-		float distance = playerpos.z;
-		float myPos = transform.position.z; 
-		if (currentAmount >= 0 && distance <= myPos && distance >= myPos-gitterDistance) //aktiv wenn Player in der Nähe und nach Passieren der Tür deaktiviert
+		float playerPosZ = playerpos.z;
+		float myPosZ = transform.position.z; 
+		if (currentAmount >= 0 && playerPosZ <= myPosZ && playerPosZ >= myPosZ-gitterDistance) //aktiv wenn Player in der Nähe und nach Passieren der Tür deaktiviert
 		{
 			float distanceFromPlayer = Vector3.Distance (playerCube.transform.position, transform.position);
 
