@@ -163,7 +163,7 @@ public class CubeMove : MonoBehaviour {
 
 	public void Reset(){
 		transform.position = startposition;
-		gameObject.GetComponent<Rigidbody> ().velocity = new Vector3 (0.0f, 0.0f, 0.0f);
+		gameObject.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 		gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 	}
 
