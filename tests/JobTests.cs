@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-//one test a job of ../shared/JOBS.md, played on the example's levels as the example plays them; the engine stand-in is static, so all run in this one class, one at a time
+//the game, played on the example's levels as the example plays them; the engine stand-in is static, so all run in this one class, one at a time
 public class JobTests {
 	const string Tutorial = "s w a d"; //moves in all four directions, back at the start (3, 0)
 	const string DoorOpened = Tutorial + " w space d w space"; //both ice cubes (3, 2) and (4, 2) pushed into the door; the player at (4, 1)
